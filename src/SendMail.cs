@@ -21,7 +21,7 @@ namespace SendSmtpMail
 		{
 			// A new client is built per call, so each send uses the settings as they are at that
 			// moment.
-			SmtpClient client = new SmtpClient();
+			using SmtpClient client = new SmtpClient();
 			client.EnableSsl = enableSsl;
 			client.Host = email.serverName;
 			client.Port = email.serverPort;
@@ -30,7 +30,7 @@ namespace SendSmtpMail
 			client.UseDefaultCredentials = false;
 			client.Credentials = new System.Net.NetworkCredential(email.username, email.password);
 			// Only one recipient address is passed, so one message goes to one address.
-			MailMessage mail = new MailMessage(email.mailFromAdress, email.mailToAddress, subject, body);
+			using MailMessage mail = new MailMessage(email.mailFromAdress, email.mailToAddress, subject, body);
 			client.Send(mail);
 		}
 

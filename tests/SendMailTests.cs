@@ -45,6 +45,7 @@ namespace SendSmtpMail.Tests
 		private Store store = new Store();
 		private Login login = new Login();
 		private SmtpServer.SmtpServer server;
+		private ManualResetEventSlim sessionEnded = new ManualResetEventSlim();
 
 		public SendMailTests()
 		{
@@ -55,6 +56,7 @@ namespace SendSmtpMail.Tests
 			services.Add(store);
 			services.Add(login);
 			server = new SmtpServer.SmtpServer(options, services);
+			server.SessionCompleted += (sender, e) => sessionEnded.Set();
 			server.StartAsync(CancellationToken.None);
 		}
 
@@ -87,6 +89,8 @@ namespace SendSmtpMail.Tests
 			Assert.Contains("Hello Ann", message);
 			Assert.Equal("bob", login.user);
 			Assert.Equal("secret", login.password);
+			// The client must quit, not leave the connection open.
+			Assert.True(sessionEnded.Wait(2000));
 		}
 
 		[Fact]
