@@ -56,7 +56,7 @@ namespace SendSmtpMail.Tests
 			services.Add(store);
 			services.Add(login);
 			server = new SmtpServer.SmtpServer(options, services);
-			server.SessionCompleted += (sender, e) => sessionEnded.Set();
+			server.SessionCompleted += (_, _) => sessionEnded.Set();
 			server.StartAsync(CancellationToken.None);
 		}
 
